@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using soltenor.Example;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,8 @@ using Xunit;
 namespace soltenor.Tests
 {
     /// <summary>
-    /// Each test runs alone, in a fresh temporary working directory with a fresh engine.
+    /// Each test runs alone, in a fresh temporary working directory with a fresh engine, and plays
+    /// the game through the example host, as a user would.
     /// </summary>
     public abstract class EngineTest : IDisposable
     {
@@ -19,6 +21,34 @@ namespace soltenor.Tests
         {
             Directory.SetCurrentDirectory(mDirectory);
             Engine.Reset();
+        }
+
+        // starts the example on a scene; returns what it printed.
+        protected static string Start(int scene = 0)
+        {
+            return Capture(() => Program.Start(scene));
+        }
+
+        // runs the example's commands; returns what they printed.
+        protected static string Run(params string[] lines)
+        {
+            return Capture(() => Array.ForEach(lines, Program.Execute));
+        }
+
+        private static string Capture(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
         }
 
         public void Dispose()
