@@ -82,8 +82,8 @@ namespace soltenor.Example
             Make("PictureRandom", events.HelpWindow, _ => events.PlaySound(0));
         }
 
-        // a match: walls, notify window, the block manager where there are blocks, then the game
-        // manager with its texts and prefabs.
+        // a match: walls, texts, notify window, the block manager where there are blocks, then the
+        // game manager with its prefabs.
         private static void Match<T>(bool blocks) where T : GameManager, new()
         {
             Wall("WallLeft", -10, 0).AddComponent<ScoreDetection>();
@@ -91,6 +91,11 @@ namespace soltenor.Example
             Wall("WallTop", 0, 5);
             Wall("WallBottom", 0, -5);
 
+            // the texts come first, so that their names find them before the notify window's.
+            foreach (string text in new[] { "Title", "NameLeft", "NameRight", "ScoreLeft", "ScoreRight" })
+            {
+                Make(text).AddComponent<Text>();
+            }
             GameObject notify = Make("NotifyWindow");
             Make("Title", notify).AddComponent<Text>();
             Make("Text", notify).AddComponent<Text>();
@@ -103,7 +108,7 @@ namespace soltenor.Example
 
             T manager = Make("GameManager").AddComponent<T>();
             manager.NotifyWindow = notify;
-            Fill(manager, name => Make(name).AddComponent<Text>());
+            Fill(manager, name => GameObject.Find(name).GetComponent<Text>());
             manager.PrefabsBall = Prefab("Ball");
             manager.PrefabsBall.AddComponent<Rigidbody>().isKinematic = true;
             manager.PrefabsBall.AddComponent<Collider>().bounds.size = new Vector3(0.5f, 0.5f, 0.5f);

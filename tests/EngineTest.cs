@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using soltenor.Example;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,7 +36,14 @@ namespace soltenor.Tests
             return Capture(() => Array.ForEach(lines, Program.Execute));
         }
 
-        private static string Capture(Action action)
+        // what the active text, field or slider object shows.
+        protected static string Shown(string name)
+        {
+            GameObject shown = GameObject.Find(name);
+            return shown.GetComponent<Text>()?.text ?? shown.GetComponent<Slider>().value.ToString();
+        }
+
+        protected static string Capture(Action action)
         {
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
