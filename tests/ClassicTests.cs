@@ -67,6 +67,10 @@ namespace soltenor.Tests
             Assert.False(Ball().isKinematic);
             Assert.Equal(server == "PlayerLeft" ? 12f : -12f, Ball().velocity.x, 4);
             Assert.True(GameManager.Instance().IsBallInPlay());
+
+            // a still paddle serves straight across, far from vertical: no push.
+            Run("frames 5");
+            Assert.Equal(server == "PlayerLeft" ? 12f : -12f, Ball().velocity.x, 4);
         }
 
         [Fact]

@@ -244,9 +244,8 @@ namespace soltenor.Scene.Crazy {
     private void HandleUpgrade(bool leftPlayer, int upgrade) {
       //Check for random state, when true apply a random upgrade
       if (upgrade == DataIndex.UPGRADE_RANDOM) {
-        // This yields a raw integer from 1 to Length-1, compared against the UPGRADE ids below; a
-        // value matching none of them applies no effect and plays no sound.
-        upgrade = Random.Range(1, mUpgrades.Length);
+        // Draws death, fast or slow from index 1 of mUpgrades upward.
+        upgrade = mUpgrades[Random.Range(1, mUpgrades.Length)];
       }
       //Check if upgrade is death
       if (upgrade == DataIndex.UPGRADE_DEATH) {
