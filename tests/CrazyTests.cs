@@ -58,6 +58,15 @@ namespace soltenor.Tests
             return output;
         }
 
+        // serves, waits for a block and an upgrade, then the left player scores.
+        private static void ScoreAmongBlocksAndUpgrades()
+        {
+            Serve();
+            WaitFor("Blocks");
+            WaitFor("Upgrades");
+            Run("enter Ball WallRight");
+        }
+
         [Fact]
         public void HelpWindowPlaysTheUpgradeSoundsAndStartsTheGame()
         {
@@ -160,10 +169,8 @@ namespace soltenor.Tests
         public void AScoreClearsBlocksAndUpgradesBeforePlayResumes()
         {
             Crazy();
-            Serve();
-            WaitFor("Blocks");
-            WaitFor("Upgrades");
-            Run("enter Ball WallRight", "frames 99");
+            ScoreAmongBlocksAndUpgrades();
+            Run("frames 99");
             Assert.NotEmpty(Tagged("Blocks"));
             Assert.NotEmpty(Tagged("Upgrades"));
             Run("frames 2");
@@ -179,10 +186,8 @@ namespace soltenor.Tests
             Assert.False(GameManager.Instance().IsPaused());
             UnityEngine.Random.seed = 7;
 
-            Serve();
-            WaitFor("Blocks");
-            WaitFor("Upgrades");
-            Run("enter Ball WallRight", "frames 101");
+            ScoreAmongBlocksAndUpgrades();
+            Run("frames 101");
             Assert.Empty(Tagged("Blocks"));
             Assert.NotEmpty(Tagged("Upgrades"));
         }
