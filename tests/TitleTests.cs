@@ -1,6 +1,5 @@
 using System.IO;
 using System.Text.RegularExpressions;
-using soltenor.Example;
 using UnityEngine;
 using Xunit;
 
