@@ -116,7 +116,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Active()
         {
-            return mObjects.Where(g => g.activeInHierarchy).ToList();
+            return mObjects.Where(g => g.activeInHierarchy);
         }
 
         internal static GameObject Copy(GameObject source, Transform parent)
