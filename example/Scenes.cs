@@ -100,6 +100,7 @@ namespace soltenor.Example
             Make("Title", notify).AddComponent<Text>();
             Make("Text", notify).AddComponent<Text>();
             notify.AddComponent<NotifyWindow>();
+            notify.SetActive(false);
 
             if (blocks)
             {

@@ -166,7 +166,7 @@ namespace soltenor
                 groundNorm = mRigidbody.velocity.normalized;
 
                 // define plane parallel from the ground (Y-Axis).
-                playerGround = new Vector3(0, groundNorm.y * 10f, 0);
+                playerGround = new Vector3(0, groundNorm.y < 0 ? -10f : 10f, 0);
 
                 // normalized plane's vector.
                 velo = playerGround.normalized;

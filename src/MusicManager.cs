@@ -42,8 +42,8 @@ namespace soltenor
         /// </summary>
         private int mScene = DataIndex.SCENE_NONE;  // scene index.
         /// <summary>
-        /// When false, HandleSound keeps the previous clip, so PlaySound replays the last loaded
-        /// clip.
+        /// When false, HandleSound clears the clip, so PlaySound and PlaySoundThreaded play
+        /// nothing.
         /// </summary>
         private bool mSoundState = true;        // mute respawn sound.
 
@@ -218,7 +218,7 @@ namespace soltenor
         private void HandleSound(int sound)
         {
             // check sound state.
-            if (!mSoundState) { return; }
+            if (!mSoundState) { mSound.clip = null; return; }
 
             // get the right sound.
             if (sound == DataIndex.SOUND_BALLHIT)

@@ -23,7 +23,7 @@ namespace soltenor
         }
 
         // main entry of the class.
-        protected void Start()
+        protected void Awake()
         {
             // component(s).
             mTitle = gameObject.transform.Find("Title").GetComponent<Text>();

@@ -34,11 +34,13 @@ namespace UnityEngine
             get { return MathF.Sqrt(x * x + y * y + z * z); }
         }
 
-        // degrees between two directions; a zero vector has none, so it is 90 degrees from any.
+        // degrees between two directions; 0 where either is zero.
         public static float Angle(Vector3 from, Vector3 to)
         {
-            Vector3 a = from.normalized, b = to.normalized;
-            return MathF.Acos(Math.Clamp(a.x * b.x + a.y * b.y + a.z * b.z, -1f, 1f)) * 180f / MathF.PI;
+            float lengths = from.magnitude * to.magnitude;
+            if (lengths < 1e-15f) { return 0; }
+            float cos = (from.x * to.x + from.y * to.y + from.z * to.z) / lengths;
+            return MathF.Acos(Math.Clamp(cos, -1f, 1f)) * 180f / MathF.PI;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
