@@ -91,7 +91,7 @@ namespace soltenor.Example
             Wall("WallTop", 0, 5);
             Wall("WallBottom", 0, -5);
 
-            // the texts come first, so that their names find them before the notify window's.
+            // the notify window is hidden, so these names find the texts here and not its own Title.
             foreach (string text in new[] { "Title", "NameLeft", "NameRight", "ScoreLeft", "ScoreRight" })
             {
                 Make(text).AddComponent<Text>();
