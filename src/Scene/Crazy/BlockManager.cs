@@ -145,23 +145,23 @@ namespace soltenor.Scene.Crazy {
           }
 
           //get random upgrade
-          int soltenor = mUpgrades[Random.Range(upgradeIndex, mUpgrades.Length)];
+          int upgradeId = mUpgrades[Random.Range(upgradeIndex, mUpgrades.Length)];
           //check if the upgrade is a death state, set death sprite
-          if (soltenor == DataIndex.UPGRADE_DEATH) {
+          if (upgradeId == DataIndex.UPGRADE_DEATH) {
             // An id matching none of these branches keeps the prefab's default sprite.
-            upgrade.SetUpgrade(UpgradeDeath, soltenor);
+            upgrade.SetUpgrade(UpgradeDeath, upgradeId);
           }
           //check if the upgrade is a slow state, set slow sprite
-          else if (soltenor == DataIndex.UPGRADE_SLOW) {
-            upgrade.SetUpgrade(UpgradeSlow, soltenor);
+          else if (upgradeId == DataIndex.UPGRADE_SLOW) {
+            upgrade.SetUpgrade(UpgradeSlow, upgradeId);
           }
           //check if the upgrade is a random state, set random sprite
-          else if (soltenor == DataIndex.UPGRADE_RANDOM) {
-            upgrade.SetUpgrade(UpgradeRandom, soltenor);
+          else if (upgradeId == DataIndex.UPGRADE_RANDOM) {
+            upgrade.SetUpgrade(UpgradeRandom, upgradeId);
           }
           //check if the upgrade is a fast state, set fast sprite
-          else if (soltenor == DataIndex.UPGRADE_FAST) {
-            upgrade.SetUpgrade(UpgradeFast, soltenor);
+          else if (upgradeId == DataIndex.UPGRADE_FAST) {
+            upgrade.SetUpgrade(UpgradeFast, upgradeId);
           }
 
           //play sound
