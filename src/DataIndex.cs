@@ -36,8 +36,8 @@ namespace soltenor
         //
         public static int SCENE_NONE = -1;
         /// <summary>
-        /// Values are passed to MusicManager.EnterScene; SCENE_TITLE is also the scene loaded by
-        /// index 0 on Cancel.
+        /// Values are passed to MusicManager.EnterScene; SCENE_TITLE is also the scene loaded on
+        /// Cancel.
         /// </summary>
         public static int SCENE_TITLE = 0;
         public static int SCENE_CREDIT = 1;

@@ -343,7 +343,7 @@ namespace soltenor
                 MusicManager.Instance().Stop();
 
                 // load menu screen.
-                SceneManager.LoadScene(0);
+                SceneManager.LoadScene(DataIndex.SCENE_TITLE);
             }
         }
     }

@@ -10,11 +10,11 @@ namespace soltenor.Scene.Crazy {
     public GameObject HelpWindow;
 
     /// <summary>
-    /// Event to play a specific sound, when sound is 0 a random sound will play.
+    /// Event to play a specific sound, when sound is SOUND_NONE (0) a random sound will play.
     /// </summary>
     public void PlaySound(int sound) {
       //check for a random sound
-      if (sound == 0) {
+      if (sound == DataIndex.SOUND_NONE) {
         //grab a random sound between upgrades [Death, Fast and Slow]
         sound = Random.Range(DataIndex.SOUND_UPGRADE_DEATH, DataIndex.SOUND_UPGRADE_FAST + 1);
 
