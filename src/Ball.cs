@@ -113,8 +113,6 @@ namespace soltenor
         {
             // local variable(s).
             float fire;
-            // Keeps the ball in the z = 0 plane every frame, serve or not.
-            float move;
             float x;
             float ran;
             Vector3 initialMove;
@@ -139,10 +137,9 @@ namespace soltenor
                     // serves straight across.
                     ran = Random.Range(0f, 1.5f);
                     initialMove = new Vector3(x, Input.GetAxis(mParent.name) * ran, 0).normalized;
-                    move = mSpeed;
 
                     // initial ball's movement.
-                    velo = new Vector3(move * initialMove.x, move * initialMove.y, 0);
+                    velo = new Vector3(mSpeed * initialMove.x, mSpeed * initialMove.y, 0);
 
                     // detach ball.
                     mParent = null;
@@ -206,7 +203,7 @@ namespace soltenor
             }
 
             //
-            // stuck fix.
+            // stuck fix: keeps the ball in the z = 0 plane every frame, serve or not.
             //
             mRigidbody.velocity = new Vector3(mRigidbody.velocity.x, mRigidbody.velocity.y, 0);
         }

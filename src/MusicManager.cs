@@ -161,10 +161,9 @@ namespace soltenor
                 GameObject audio = Instantiate(PrefabAudio, Vector3.zero, Quaternion.identity) as GameObject;
 
                 // set parameter on the audio component.
-                Audio a = audio.GetComponent<Audio>();
                 // The current sound volume is copied at spawn time; later volume changes do not
                 // affect it.
-                a.Play(mSound.clip, mSound.volume);
+                audio.GetComponent<Audio>().Play(mSound.clip, mSound.volume);
                 Debug.Log("Play threaded sound. Destroy in " + mSound.clip.length);
             }
         }

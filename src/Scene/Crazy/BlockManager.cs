@@ -268,10 +268,8 @@ namespace soltenor.Scene.Crazy {
         GameObject ball = GameObject.Find("Ball");
         // The ball may be absent between points, in which case only the sound plays.
         if (ball) {
-          Ball l_ball = ball.GetComponent<Ball>();
-
           //set slow upgrade
-          l_ball.SetUpgradeSpeed(0.6f);
+          ball.GetComponent<Ball>().SetUpgradeSpeed(0.6f);
         }
 
         //Play sound
@@ -282,10 +280,8 @@ namespace soltenor.Scene.Crazy {
         //find ball object.
         GameObject ball = GameObject.Find("Ball");
         if (ball) {
-          Ball l_ball = ball.GetComponent<Ball>();
-
           //set fast upgrade
-          l_ball.SetUpgradeSpeed(1.4f);
+          ball.GetComponent<Ball>().SetUpgradeSpeed(1.4f);
         }
 
         //Play sound
