@@ -28,7 +28,7 @@ namespace soltenor
         protected int mScoreRight;                          // score for right player.
         protected static GameManager mInstance;             // instance of the game.
         /// <summary>
-        /// Starts paused; Resume is the only place shown that clears it.
+        /// Starts paused; Resume or SetPauseGame(false) clears it.
         /// </summary>
         protected bool mPaused = true;                      // is the game paused.
         protected bool mBallInPlay = false;                 // is the ball currently in play.
