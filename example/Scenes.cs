@@ -79,7 +79,7 @@ namespace soltenor.Example
             Make("PictureDeath", events.HelpWindow, _ => events.PlaySound(DataIndex.SOUND_UPGRADE_DEATH));
             Make("PictureSlow", events.HelpWindow, _ => events.PlaySound(DataIndex.SOUND_UPGRADE_SLOW));
             Make("PictureFast", events.HelpWindow, _ => events.PlaySound(DataIndex.SOUND_UPGRADE_FAST));
-            Make("PictureRandom", events.HelpWindow, _ => events.PlaySound(0));
+            Make("PictureRandom", events.HelpWindow, _ => events.PlaySound(DataIndex.SOUND_NONE));
         }
 
         // a match: walls, texts, notify window, the block manager where there are blocks, then the
